@@ -1,0 +1,12 @@
+public class PlayerStateIntermediateInfo {
+  public bool test;
+  public UnityEngine.Vector2 a, p, dv;
+  public PlayerStateIntermediateInfo(bool _test)
+  {
+    test = _test;
+    // Starts all three vectors at zero.
+    a = new UnityEngine.Vector2();
+    p = new UnityEngine.Vector2();
+    dv = new UnityEngine.Vector2();
+  }
+}
