@@ -1,9 +1,9 @@
 public class PlayerStateIntermediateInfo {
   public bool test;
   public UnityEngine.Vector2 a, p, dv;
-  public PlayerStateIntermediateInfo(bool _test)
+  public PlayerStateIntermediateInfo(bool bInitZero)
   {
-    test = _test;
+    test = bInitZero;
     // Starts all three vectors at zero.
     a = new UnityEngine.Vector2();
     p = new UnityEngine.Vector2();

@@ -1062,6 +1062,14 @@ public class RewindController : MonoBehaviour
     }
     public void NewRecordTo(string OutputFileName)
     {
+        // With no writer open, one that appends to the named file is opened, so NewRecord and F1
+        // write there.
+        if ((Recording == true) && (recordOutput == null))
+        {
+            recordOutput = new FileStream(OutputFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+            sw = new StreamWriter(recordOutput);
+        }
+        NewRecord();
     }
     public void FlushWriter_AndSaveRecording()
     {
@@ -1099,6 +1107,17 @@ public class RewindController : MonoBehaviour
             StopPlayback();
         }
 
-
+        // Manual control comes first: the Manual flag keeps control during playback and rewinding.
+        ManualControlFixedUpdate();
+        if (rewinding == true)
+        {
+            RewindFixedUpdate();
+            return;
+        }
+        NewRecord();
+        if (playBack == true)
+        {
+            PlaybackFixedUpdate();
+        }
     }
 }
