@@ -80,13 +80,14 @@ public static class Program
         }
         Input.NextFrame(keys);
         Run(tool.Update);
-        accumulated += FrameTime * Time.timeScale;
+        var scaledFrameTime = FrameTime * Time.timeScale;
+        accumulated += scaledFrameTime;
         while (accumulated >= Time.fixedDeltaTime)
         {
             accumulated -= Time.fixedDeltaTime;
             Run(tool.FixedUpdate);
         }
-        Time.time += FrameTime * Time.timeScale;
+        Time.time += scaledFrameTime;
         Run(tool.OnGUI);
     }
 
