@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using System.Linq;
@@ -311,7 +312,7 @@ public class RewindController : MonoBehaviour
             RigidbodyIndex,
             (rbs.Length > RigidbodyIndex) ? rbs[RigidbodyIndex].gameObject.name : "fuck u say?",
             Time.timeScale, Time.fixedDeltaTime,
-            (idx != null) ? idx.lineNo : (ulong)playbackStateIndex,
+            (idx != null) ? (long)idx.lineNo : playbackStateIndex,
             playerRb.velocity.x,
             playerRb.velocity.y
             );
@@ -373,7 +374,7 @@ public class RewindController : MonoBehaviour
             // (position xyz, rotation xyzw), then 6 x 2 body positions, 6 x 2 linear velocities, 6
             // angular velocities, 6 angles, and 4 joint values. The last field has no trailing
             // comma, so Split gives exactly 47 entries.
-            var root = string.Format("{0},{1},{2},{3},{4},{5},{6},",
+            var root = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},",
                 player.transform.position.x,
                 player.transform.position.y,
                 player.transform.position.z,
@@ -382,66 +383,66 @@ public class RewindController : MonoBehaviour
                 player.transform.rotation.z,
                 player.transform.rotation.w);
 
-            var root_pos = string.Format("{0},{1},",
+            var root_pos = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 (save.rbPositions[0].x), (save.rbPositions[0].y));
-            var hub_pos = string.Format("{0},{1},",
+            var hub_pos = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 (save.rbPositions[1].x), (save.rbPositions[1].y));
-            var slider_pos = string.Format("{0},{1},",
+            var slider_pos = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 (save.rbPositions[2].x), (save.rbPositions[2].y));
-            var handle_pos = string.Format("{0},{1},",
+            var handle_pos = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 (save.rbPositions[3].x), (save.rbPositions[3].y));
-            var polemiddle_pos = string.Format("{0},{1},",
+            var polemiddle_pos = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 (save.rbPositions[4].x), (save.rbPositions[4].y));
-            var tip_pos = string.Format("{0},{1},",
+            var tip_pos = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 (save.rbPositions[5].x), (save.rbPositions[5].y));
 
-            var root_velocity = string.Format("{0},{1},",
+            var root_velocity = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 save.rbLinearVelocities[0].x, save.rbLinearVelocities[0].y);
-            var hub_velocity = string.Format("{0},{1},",
+            var hub_velocity = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 save.rbLinearVelocities[1].x, save.rbLinearVelocities[1].y);
-            var slider_velocity = string.Format("{0},{1},",
+            var slider_velocity = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 save.rbLinearVelocities[2].x, save.rbLinearVelocities[2].y);
-            var handle_velocity = string.Format("{0},{1},",
+            var handle_velocity = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 save.rbLinearVelocities[3].x, save.rbLinearVelocities[3].y);
-            var polemiddle_velocity = string.Format("{0},{1},",
+            var polemiddle_velocity = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 save.rbLinearVelocities[4].x, save.rbLinearVelocities[4].y);
-            var tip_velocity = string.Format("{0},{1},",
+            var tip_velocity = string.Format(CultureInfo.InvariantCulture, "{0},{1},",
                 save.rbLinearVelocities[5].x, save.rbLinearVelocities[5].y);
 
-            var root_aVelocity = string.Format("{0},",
+            var root_aVelocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngularVelocities[0]);
-            var hub_aVelocity = string.Format("{0},",
+            var hub_aVelocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngularVelocities[1]);
-            var slider_aVelocity = string.Format("{0},",
+            var slider_aVelocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngularVelocities[2]);
-            var handle_aVelocity = string.Format("{0},",
+            var handle_aVelocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngularVelocities[3]);
-            var polemiddle_aVelocity = string.Format("{0},",
+            var polemiddle_aVelocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngularVelocities[4]);
-            var tip_aVelocity = string.Format("{0},",
+            var tip_aVelocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngularVelocities[5]);
 
 
-            var root_angle = string.Format("{0},",
+            var root_angle = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngles[0]);
-            var hub_angle = string.Format("{0},",
+            var hub_angle = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngles[1]);
-            var slider_angle = string.Format("{0},",
+            var slider_angle = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngles[2]);
-            var handle_angle = string.Format("{0},",
+            var handle_angle = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngles[3]);
-            var polemiddle_angle = string.Format("{0},",
+            var polemiddle_angle = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngles[4]);
-            var tip_angle = string.Format("{0},",
+            var tip_angle = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.rbAngles[5]);
 
-            var hingejoint_postition = string.Format("{0},",
+            var hingejoint_postition = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.hingePos);
-            var hingejoint_velocity = string.Format("{0},",
+            var hingejoint_velocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.hingeVel);
-            var sliderjoint_velocity = string.Format("{0},",
+            var sliderjoint_velocity = string.Format(CultureInfo.InvariantCulture, "{0},",
                 save.sliderVel);
-            var sliderjoint_position = string.Format("{0}",
+            var sliderjoint_position = string.Format(CultureInfo.InvariantCulture, "{0}",
                 save.sliderPos);
 
             // The append order here is the line format, and NewStartPlayback parses fields in this
@@ -521,6 +522,7 @@ public class RewindController : MonoBehaviour
             {
                 sw.Close();
                 sw = null;
+                recordOutput = null;
             }
         }
 
@@ -530,7 +532,7 @@ public class RewindController : MonoBehaviour
         // 0 to 9 are dropped and the marked line, with its "!" removed, becomes entry 0.
         // GlobalGotoChecked then makes the first Playback step teleport the player there.
         int goto_changed = lines.IndexOf(lines.Find(x => (x.StartsWith("!"))));
-        if ((goto_changed != -1) && (goto_changed != 0))
+        if (goto_changed != -1)
         {
             var CurrLn = lines[goto_changed];
             var cln = CurrLn.Replace("!", "");
@@ -548,8 +550,9 @@ public class RewindController : MonoBehaviour
                     && (string.IsNullOrEmpty(lines[i]) == false)
                 )
             {
-                // With no marker, goto_changed is -1, so the index passed is i - 1.
-                uint _index = (uint)(GlobalGotoChecked ? i : (i + goto_changed));
+                // The index is the line's number in the file: with a marker, i counts from the
+                // marked line.
+                uint _index = (uint)(GlobalGotoChecked ? (i + goto_changed) : i);
                 var ss = SaveState.FixMe(true, rbs, _index);
                 var l = lines[i];
                 var split = l.Split(',');
@@ -564,33 +567,33 @@ public class RewindController : MonoBehaviour
                 Vector2[] rbLinearVelocities = new Vector2[6];
                 float[] rbAngles = new float[6];
                 float[] rbAngularVelocities = new float[6];
-                player_position.x = float.Parse(split[0]);
-                player_position.y = float.Parse(split[1]);
-                player_position.z = float.Parse(split[2]);
-                player_rotation.x = float.Parse(split[3]);
-                player_rotation.y = float.Parse(split[4]);
-                player_rotation.z = float.Parse(split[5]);
-                player_rotation.w = float.Parse(split[6]);
+                player_position.x = float.Parse(split[0], CultureInfo.InvariantCulture);
+                player_position.y = float.Parse(split[1], CultureInfo.InvariantCulture);
+                player_position.z = float.Parse(split[2], CultureInfo.InvariantCulture);
+                player_rotation.x = float.Parse(split[3], CultureInfo.InvariantCulture);
+                player_rotation.y = float.Parse(split[4], CultureInfo.InvariantCulture);
+                player_rotation.z = float.Parse(split[5], CultureInfo.InvariantCulture);
+                player_rotation.w = float.Parse(split[6], CultureInfo.InvariantCulture);
                 // j starts after the seven root fields. The four joint fields at the end of the
                 // line are not read.
                 int j = 7;
                 for (int x = 0; x < 6; x++)
                 {
-                    rbPositions[x].x = float.Parse(split[j++]);
-                    rbPositions[x].y = float.Parse(split[j++]);
+                    rbPositions[x].x = float.Parse(split[j++], CultureInfo.InvariantCulture);
+                    rbPositions[x].y = float.Parse(split[j++], CultureInfo.InvariantCulture);
                 }
                 for (int x = 0; x < 6; x++)
                 {
-                    rbLinearVelocities[x].x = float.Parse(split[j++]);
-                    rbLinearVelocities[x].y = float.Parse(split[j++]);
+                    rbLinearVelocities[x].x = float.Parse(split[j++], CultureInfo.InvariantCulture);
+                    rbLinearVelocities[x].y = float.Parse(split[j++], CultureInfo.InvariantCulture);
                 }
                 for (int x = 0; x < 6; x++)
                 {
-                    rbAngularVelocities[x] = float.Parse(split[j++]);
+                    rbAngularVelocities[x] = float.Parse(split[j++], CultureInfo.InvariantCulture);
                 }
                 for (int x = 0; x < 6; x++)
                 {
-                    rbAngles[x] = float.Parse(split[j++]);
+                    rbAngles[x] = float.Parse(split[j++], CultureInfo.InvariantCulture);
                 }
 
                 // Only entries 0 to 5 are filled, matching the six bodies written by NewRecord.
@@ -745,7 +748,7 @@ public class RewindController : MonoBehaviour
             rb.WakeUp();
         }
 
-        rbs[RigidbodyIndex].AddTorque(-50);
+        rbs[RigidbodyIndex].AddTorque(torque);
     }
 
     public void Player_AddLinearVelocitiesFromInput(float AxisInput, bool Horizontal = true)
@@ -1087,6 +1090,7 @@ public class RewindController : MonoBehaviour
         LinesToFlush.Clear();
         sw.Flush();
         sw.Close();
+        sw = null;
         recordOutput = null;
     }
 

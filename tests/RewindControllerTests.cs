@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -28,6 +29,8 @@ public class RewindControllerTests : SceneTest
     [Fact]
     public void RecordWritesOneLineAStepOnF1()
     {
+        // With a comma as the decimal separator too, the file keeps the invariant number form.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         tool = Program.BuildScene();
         // N starts recording; in manual mode W moves the Player, and its bodies with it.
         Frames("N", "M", "W", "W", "F1");
@@ -41,10 +44,19 @@ public class RewindControllerTests : SceneTest
         Assert.Equal(playerY.Length, lines.Length);
         for (int i = 0; i < lines.Length; i++)
         {
-            Assert.Equal(playerY[i], float.Parse(lines[i][8]), 4);
+            Assert.Equal(playerY[i], float.Parse(lines[i][8], CultureInfo.InvariantCulture), 4);
             // The Tip, 0.5 below the Player.
-            Assert.Equal(playerY[i] - 0.5f, float.Parse(lines[i][18]), 4);
+            Assert.Equal(playerY[i] - 0.5f, float.Parse(lines[i][18], CultureInfo.InvariantCulture), 4);
         }
+        // F1 again with nothing recorded writes nothing.
+        tool.FlushWriter_AndSaveRecording();
+
+        // Playback closes the writer and applies the first line; recording again opens a new
+        // writer, so F1 saves both lines recorded around the playback.
+        Frames("N", "P");
+        Assert.Equal(new Vector2(0, 2.5f), tool.rbs[1].position);
+        Frames("N", "", "N", "F1");
+        Assert.Equal(8, File.ReadAllLines("GOI.rec").Length);
     }
 
     [Fact]
@@ -93,12 +105,12 @@ public class RewindControllerTests : SceneTest
         Assert.Equal(new Vector2(0, 20), (Vector2)tool.player.transform.position);
         Assert.Equal(new Vector3(0, 20, -10), Camera.main.transform.position);
         Assert.Equal(new Vector2(5, 20), tool.rbs[5].position);
-        Assert.Equal(0UL, tool.prevState._lastState.lineNo);
+        Assert.Equal(1UL, tool.prevState._lastState.lineNo);
         Assert.Equal(0, Time.timeScale);
 
         Frames("P LeftBracket");
         Assert.Equal(new Vector2(3, 30), tool.rbs[3].position);
-        Assert.Equal(3UL, tool.prevState._lastState.lineNo);
+        Assert.Equal(4UL, tool.prevState._lastState.lineNo);
 
         Assert.Equal(EPlaybackReturnState.PlaybackFinished, tool.PlaybackFixedUpdate());
         Assert.Equal(new Vector2(1, 40), tool.rbs[1].position);

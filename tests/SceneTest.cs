@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,6 +16,7 @@ using Xunit;
 public abstract class SceneTest : IDisposable
 {
     readonly string oldDirectory = Environment.CurrentDirectory;
+    readonly CultureInfo oldCulture = CultureInfo.CurrentCulture;
     readonly List<GameObject> oldScene = GameObject.scene.ToList();
     readonly TextWriter oldOut = Console.Out;
     readonly float oldTimeScale = Time.timeScale;
@@ -75,6 +77,7 @@ public abstract class SceneTest : IDisposable
         Environment.CurrentDirectory = oldDirectory;
         Directory.Delete(directory, true);
         Console.SetOut(oldOut);
+        CultureInfo.CurrentCulture = oldCulture;
         Input.NextFrame(new KeyCode[0]);
         Input.NextFrame(new KeyCode[0]);
         Input.mousePosition = oldMouse;
