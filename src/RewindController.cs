@@ -133,10 +133,10 @@ public class RewindController : MonoBehaviour
     {
         /* Raycast outputs */
         var origin = rbs[5].transform.position;
-        // Despite its name, this is the end point of the drawn line, 2 units below the body
-        // recorded as tip. That matches the ray length.
-        var direction = origin;
-        direction.y -= 2f;
+        // The end point of the drawn line, 2 units below the body recorded as tip. That matches the
+        // ray length.
+        var lineEnd = origin;
+        lineEnd.y -= 2f;
         downHit = Physics2D.Raycast(origin, Vector2.down, 2f, TerrainMask);
         // The line turns red when terrain lies within 2 units below.
         if (downHit.collider != null)
@@ -152,7 +152,7 @@ public class RewindController : MonoBehaviour
 
         /* Raycast line setup */
         raycastDown.SetPosition(0, origin);
-        raycastDown.SetPosition(1, direction);
+        raycastDown.SetPosition(1, lineEnd);
 
         /* Cursor mode handling */
         HandleCursorMode();
@@ -161,27 +161,26 @@ public class RewindController : MonoBehaviour
         {
             // Puts the fake cursor on the body recorded as tip.
             _pc = player.GetComponent<PlayerControl>();
-            var _loc = rbs[5].transform.position;
-            _pc.fakeCursor.position = _loc;
+            _pc.fakeCursor.position = rbs[5].transform.position;
         }
         if (Input.GetKeyDown(KeyCode.F1))
         {
             FlushWriter_AndSaveRecording();
         }
 
-        if (Input.GetKeyDown(KeyCode.O)) // 111
+        if (Input.GetKeyDown(KeyCode.O))
         {
             StartRewind();
         }
-        if (Input.GetKeyUp(KeyCode.O)) // 111
+        if (Input.GetKeyUp(KeyCode.O))
         {
             StopRewind();
         }
-        if((Input.GetKeyDown(KeyCode.P)) || (Input.GetKeyDown(KeyCode.Space))) //112 (P)
+        if((Input.GetKeyDown(KeyCode.P)) || (Input.GetKeyDown(KeyCode.Space)))
         {
             NewStartPlayback();
         }
-        if ((Input.GetKeyUp(KeyCode.P)) || (Input.GetKeyUp(KeyCode.Space))) // 112
+        if ((Input.GetKeyUp(KeyCode.P)) || (Input.GetKeyUp(KeyCode.Space)))
         {
             StopPlayback();
         }
@@ -196,13 +195,13 @@ public class RewindController : MonoBehaviour
                 Time.timeScale += OldFixedDelta;
             }
         }
-        if (Input.GetKeyDown(KeyCode.KeypadPlus)) //270
+        if (Input.GetKeyDown(KeyCode.KeypadPlus))
         {
             // Cycles through six bodies. Adding 5 modulo 6 steps back without unsigned underflow,
             // so 0 goes to 5.
             RigidbodyIndex = (RigidbodyIndex + 1) % 6;
         }
-        if (Input.GetKeyDown(KeyCode.KeypadMinus)) // 269
+        if (Input.GetKeyDown(KeyCode.KeypadMinus))
         {
             RigidbodyIndex = (RigidbodyIndex + 5) % 6;
         }
@@ -224,11 +223,11 @@ public class RewindController : MonoBehaviour
                 ControllerState.Set(ControllerStateFlags.Manual);
             }
         }
-        if (Input.GetKeyDown(KeyCode.KeypadMultiply)) // 268
+        if (Input.GetKeyDown(KeyCode.KeypadMultiply))
         {
             Time.timeScale += .25f;
         }
-        if (Input.GetKeyDown(KeyCode.KeypadDivide)) // 267
+        if (Input.GetKeyDown(KeyCode.KeypadDivide))
         {
             Time.timeScale -= .25f;
         }
@@ -304,7 +303,7 @@ public class RewindController : MonoBehaviour
         }
 
         var manual = ControllerState.HasFlag(ControllerStateFlags.Manual);
-        var idx = prevState._lastState;
+        var lastState = prevState._lastState;
         string message = string.Format("Recording: {0} | Playback: {1} | Manual: {2} | RbIdx: {3}.Name={4} | Scale: {5}-{6} | Current Frame/Line # {7}\n \n V:({8},{9}) ", 
             (Recording == true) ? "true" : "false",
             (playBack == true) ? "true" : "false",
@@ -312,7 +311,7 @@ public class RewindController : MonoBehaviour
             RigidbodyIndex,
             (rbs.Length > RigidbodyIndex) ? rbs[RigidbodyIndex].gameObject.name : "fuck u say?",
             Time.timeScale, Time.fixedDeltaTime,
-            (idx != null) ? (long)idx.lineNo : playbackStateIndex,
+            (lastState != null) ? (long)lastState.lineNo : playbackStateIndex,
             playerRb.velocity.x,
             playerRb.velocity.y
             );
@@ -531,13 +530,11 @@ public class RewindController : MonoBehaviour
         // A line starting with "!" marks where playback begins. With the marker at line 10, lines
         // 0 to 9 are dropped and the marked line, with its "!" removed, becomes entry 0.
         // GlobalGotoChecked then makes the first Playback step teleport the player there.
-        int goto_changed = lines.IndexOf(lines.Find(x => (x.StartsWith("!"))));
-        if (goto_changed != -1)
+        int goto_line = lines.IndexOf(lines.Find(x => (x.StartsWith("!"))));
+        if (goto_line != -1)
         {
-            var CurrLn = lines[goto_changed];
-            var cln = CurrLn.Replace("!", "");
-            lines[goto_changed] = cln;
-            lines.RemoveRange(0, goto_changed);
+            lines[goto_line] = lines[goto_line].Replace("!", "");
+            lines.RemoveRange(0, goto_line);
             GlobalGotoChecked = true;
         }
 
@@ -552,16 +549,13 @@ public class RewindController : MonoBehaviour
             {
                 // The index is the line's number in the file: with a marker, i counts from the
                 // marked line.
-                uint _index = (uint)(GlobalGotoChecked ? (i + goto_changed) : i);
+                uint _index = (uint)(GlobalGotoChecked ? (i + goto_line) : i);
                 var ss = SaveState.FixMe(true, rbs, _index);
-                var l = lines[i];
-                var split = l.Split(',');
+                var split = lines[i].Split(',');
 
                 /* root-player */
-                Vector3 player_position;
-                player_position = new Vector3();
-                Quaternion player_rotation;
-                player_rotation = new Quaternion();
+                Vector3 player_position = new Vector3();
+                Quaternion player_rotation = new Quaternion();
 
                 Vector2[] rbPositions = new Vector2[6];
                 Vector2[] rbLinearVelocities = new Vector2[6];
@@ -719,8 +713,8 @@ public class RewindController : MonoBehaviour
     public void Player_AddLinearVelocities(Vector2 lv, bool relative = true)
     {
         Vector2 currentLinearVelocity = rbs[RigidbodyIndex].velocity;
-        Vector2 newPosition = relative ? (currentLinearVelocity + lv) : lv;
-        rbs[RigidbodyIndex].AddForce(newPosition);
+        Vector2 newLinearVelocity = relative ? (currentLinearVelocity + lv) : lv;
+        rbs[RigidbodyIndex].AddForce(newLinearVelocity);
     }
 
     public void Player_AddRotation(string direction)
@@ -877,7 +871,7 @@ public class RewindController : MonoBehaviour
         /* Raycast Line */
         //
         lineObject = new GameObject("RAYCASTDOWNTIP");
-        raycastDown = lineObject.AddComponent<LineRenderer>() as LineRenderer;
+        raycastDown = lineObject.AddComponent<LineRenderer>();
         raycastDown.SetVertexCount(2);
         raycastDown.SetWidth(0.01f, 0.01f);
         raycastDown.material = new Material(Shader.Find("Particles/Additive"));
@@ -932,15 +926,15 @@ public class RewindController : MonoBehaviour
         /* Load Enabled Bool Texture */
         if (File.Exists("checkEnabled.png"))
         {
-            var _ = File.ReadAllBytes("checkEnabled.png");
+            var bytes_enabled = File.ReadAllBytes("checkEnabled.png");
             this.ToggleEnabled = new Texture2D(50, 50);
-            this.ToggleEnabled.LoadImage(_);
+            this.ToggleEnabled.LoadImage(bytes_enabled);
         }
         if (File.Exists("checkDisabled.png"))
         {
-            var _ = File.ReadAllBytes("checkDisabled.png");
+            var bytes_disabled = File.ReadAllBytes("checkDisabled.png");
             this.ToggleDisabled = new Texture2D(50, 50);
-            this.ToggleDisabled.LoadImage(_);
+            this.ToggleDisabled.LoadImage(bytes_disabled);
         }
         // Starts on the disabled image, matching DebugVerbosity being false.
         this.CurrentToggleTexture = this.ToggleDisabled;
@@ -1101,12 +1095,12 @@ public class RewindController : MonoBehaviour
     /// </summary>
     public void FixedUpdate()
     {
-        if ((Input.GetKeyDown(KeyCode.P)) || (Input.GetKeyDown(KeyCode.Space))) //112 (P)
+        if ((Input.GetKeyDown(KeyCode.P)) || (Input.GetKeyDown(KeyCode.Space)))
         {
             NewStartPlayback();
             HackFixedUpdateCount++;
         }
-        if ((Input.GetKeyUp(KeyCode.P)) || (Input.GetKeyUp(KeyCode.Space))) // 112
+        if ((Input.GetKeyUp(KeyCode.P)) || (Input.GetKeyUp(KeyCode.Space)))
         {
             StopPlayback();
         }
