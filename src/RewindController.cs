@@ -132,7 +132,7 @@ public class RewindController : MonoBehaviour
     public void Update()
     {
         /* Raycast outputs */
-        var origin = rbs[5].transform.position;
+        var origin = rbs[(int)ERBIndex.Tip].transform.position;
         // The end point of the drawn line, 2 units below the body recorded as tip. That matches the
         // ray length.
         var lineEnd = origin;
@@ -161,7 +161,7 @@ public class RewindController : MonoBehaviour
         {
             // Puts the fake cursor on the body recorded as tip.
             _pc = player.GetComponent<PlayerControl>();
-            _pc.fakeCursor.position = rbs[5].transform.position;
+            _pc.fakeCursor.position = rbs[(int)ERBIndex.Tip].transform.position;
         }
         if (Input.GetKeyDown(KeyCode.F1))
         {
@@ -770,10 +770,9 @@ public class RewindController : MonoBehaviour
 
     public void Player_AddSliderRawVelocity(Vector2 raw, float speedMul = 2.25f)
     {
-        // Moves the slider body (index 2) along its local y by raw.y per call. Local x and z are
-        // kept.
-        Vector3 sliderPos = rbs[2].transform.localPosition;
-        rbs[2].transform.localPosition = new Vector3(sliderPos.x, sliderPos.y + raw.y, sliderPos.z);
+        // Moves the slider body along its local y by raw.y per call. Local x and z are kept.
+        Vector3 sliderPos = rbs[(int)ERBIndex.Slider].transform.localPosition;
+        rbs[(int)ERBIndex.Slider].transform.localPosition = new Vector3(sliderPos.x, sliderPos.y + raw.y, sliderPos.z);
     }
 
     public void HandleCursorFramestepIntervals(Transform cursor, Rigidbody2D cursorRB)
@@ -880,7 +879,7 @@ public class RewindController : MonoBehaviour
         //
         /* Hammer joint slider */
         //
-        Vector2 SliderPosition = rbs[2].transform.localPosition;
+        Vector2 SliderPosition = rbs[(int)ERBIndex.Slider].transform.localPosition;
         // Each slider starts at the slider body's local position and is bounded to plus or minus
         // 0.001.
         HammerSliderAxis = new FloatSlider[2]
