@@ -550,7 +550,7 @@ public class RewindController : MonoBehaviour
                 // The index is the line's number in the file: with a marker, i counts from the
                 // marked line.
                 uint _index = (uint)(GlobalGotoChecked ? (i + goto_line) : i);
-                var ss = SaveState.FixMe(true, rbs, _index);
+                var ss = SaveState.Create(true, rbs, _index);
                 var split = lines[i].Split(',');
 
                 /* root-player */

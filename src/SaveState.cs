@@ -22,7 +22,7 @@ public class SaveState
   /// A state with one entry per body in rbs. With fromBodies, each entry starts from that body's
   /// current position, angle and velocities.
   /// </summary>
-  public static SaveState FixMe(bool fromBodies, Rigidbody2D[] rbs, uint lineNo)
+  public static SaveState Create(bool fromBodies, Rigidbody2D[] rbs, uint lineNo)
   {
     var state = new SaveState
     {

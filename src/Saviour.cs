@@ -9,7 +9,7 @@ public class Saviour : MonoBehaviour
   {
     var player = GameObject.Find("Player");
     var rbs = player.transform.GetComponentsInChildren<Rigidbody2D>();
-    var state = SaveState.FixMe(true, rbs, 0);
+    var state = SaveState.Create(true, rbs, 0);
     state.playerPos = player.transform.position;
     state.playerRot = player.transform.rotation;
     // The hinge turns the Hub against the Player body; the slider moves the Slider body along its
