@@ -52,7 +52,7 @@ public class PartsTests : SceneTest
     public void DeepCloneGivesAnEqualCopy()
     {
         var original = new List<int[]> { new[] { 1, 2 }, new[] { 3 } };
-        var copy = Util.Foobar.DeepClone(original);
+        var copy = Util.ObjectCloner.DeepClone(original);
         Assert.Equal(original, copy);
         Assert.NotSame(original, copy);
         Assert.NotSame(original[0], copy[0]);

@@ -1,6 +1,6 @@
 namespace Util
 {
-  public static class Foobar
+  public static class ObjectCloner
   {
       public static T DeepClone<T>(T obj)
       {
