@@ -10,7 +10,7 @@ public class ContactPointsAndLine
 
     public LineRenderer lr;
 
-    public GameObject temp;
+    public GameObject lineObject;
 
     public Vector2 normalImpulse;
 
@@ -20,9 +20,9 @@ public class ContactPointsAndLine
 
     public LineRenderer lrImpulseTangent;
 
-    public GameObject temp1;
+    public GameObject impulseNormalObject;
 
-    public GameObject temp2;
+    public GameObject impulseTangentObject;
 
     public Vector2 tipVel;
 
@@ -31,13 +31,13 @@ public class ContactPointsAndLine
     public ContactPointsAndLine(ContactPoint2D[] pts)
     {
         points = pts;
-        temp = new GameObject("line");
-        temp.transform.parent = null;
-        lr = temp.AddComponent<LineRenderer>();
+        lineObject = new GameObject("line");
+        lineObject.transform.parent = null;
+        lr = lineObject.AddComponent<LineRenderer>();
         lr.SetVertexCount(20);
         lr.SetWidth(0.01f, 0.01f);
-        temp1 = new GameObject("lineNormalImpulse");
-        lrImpulseNormal = temp1.AddComponent<LineRenderer>();
+        impulseNormalObject = new GameObject("lineNormalImpulse");
+        lrImpulseNormal = impulseNormalObject.AddComponent<LineRenderer>();
         lrImpulseNormal.SetVertexCount(2);
         lrImpulseNormal.SetWidth(0.06f, 0.06f);
         lrImpulseNormal.SetColors(Color.white, Color.white);
@@ -50,11 +50,11 @@ public class ContactPointsAndLine
     public ContactPointsAndLine(ContactPoint2D[] pts, Vector2 nImpulse, Vector2 tImpulse)
     {
         points = pts;
-        temp = new GameObject("lineContactPoint");
-        temp.transform.parent = null;
-        lr = temp.AddComponent<LineRenderer>();
-        temp1 = new GameObject("lineNormalImpulse");
-        lrImpulseNormal = temp1.AddComponent<LineRenderer>();
+        lineObject = new GameObject("lineContactPoint");
+        lineObject.transform.parent = null;
+        lr = lineObject.AddComponent<LineRenderer>();
+        impulseNormalObject = new GameObject("lineNormalImpulse");
+        lrImpulseNormal = impulseNormalObject.AddComponent<LineRenderer>();
         lrImpulseNormal.SetVertexCount(2);
         lrImpulseNormal.SetWidth(0.06f, 0.06f);
         lrImpulseNormal.SetColors(Color.white, Color.white);
@@ -63,20 +63,19 @@ public class ContactPointsAndLine
     public ContactPointsAndLine(ContactPoint2D[] pts, Vector2 tipVel)
     {
         points = pts;
-        temp = new GameObject("line");
-        temp.transform.parent = null;
-        lr = temp.AddComponent<LineRenderer>();
+        lineObject = new GameObject("line");
+        lineObject.transform.parent = null;
+        lr = lineObject.AddComponent<LineRenderer>();
         lr.SetVertexCount(20);
         lr.SetWidth(0.01f, 0.01f);
-        temp1 = new GameObject("lineNormalImpulse");
-        lrImpulseNormal = temp1.AddComponent<LineRenderer>();
+        impulseNormalObject = new GameObject("lineNormalImpulse");
+        lrImpulseNormal = impulseNormalObject.AddComponent<LineRenderer>();
         // Shader.Find returns null if the shader is not included in the build.
         lrImpulseNormal.material = new Material(Shader.Find("Particles/Additive"));
         lrImpulseNormal.SetWidth(0.06f, 0.06f);
         lrImpulseNormal.SetColors(Color.white, Color.white);
         lrImpulseNormal.SetVertexCount(2);
-        // Stored as a new vector so the field keeps its own value.
-        this.tipVel = new Vector2(tipVel.x, tipVel.y);
+        this.tipVel = tipVel;
         slipped = false;
     }
 }

@@ -64,11 +64,11 @@ public class PartsTests : SceneTest
         var points = new ContactPoint2D[2];
         var first = new ContactPointsAndLine(points);
         Assert.Same(points, first.points);
-        Assert.Equal(("line", 20, 0.01f, 0.01f), (first.temp.name, first.lr.positionCount, first.lr.startWidth, first.lr.endWidth));
+        Assert.Equal(("line", 20, 0.01f, 0.01f), (first.lineObject.name, first.lr.positionCount, first.lr.startWidth, first.lr.endWidth));
         Assert.Equal((2, 0.06f, Color.white), (first.lrImpulseNormal.positionCount, first.lrImpulseNormal.endWidth, first.lrImpulseNormal.startColor));
 
         var second = new ContactPointsAndLine(points, Vector2.up, Vector2.right);
-        Assert.Equal(("lineContactPoint", 2, 1f), (second.temp.name, second.lr.positionCount, second.lr.startWidth));
+        Assert.Equal(("lineContactPoint", 2, 1f), (second.lineObject.name, second.lr.positionCount, second.lr.startWidth));
         Assert.Equal((Vector2.zero, Vector2.zero), (second.normalImpulse, second.tangentImpulse));
         Assert.Equal((2, 0.06f), (second.lrImpulseNormal.positionCount, second.lrImpulseNormal.startWidth));
 
