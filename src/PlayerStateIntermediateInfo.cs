@@ -1,9 +1,9 @@
 public class PlayerStateIntermediateInfo {
-  public bool test;
+  public bool bInitZero;
   public UnityEngine.Vector2 a, p, dv;
   public PlayerStateIntermediateInfo(bool bInitZero)
   {
-    test = bInitZero;
+    this.bInitZero = bInitZero;
     // Starts all three vectors at zero.
     a = new UnityEngine.Vector2();
     p = new UnityEngine.Vector2();
